@@ -37,6 +37,13 @@ public class BackToMainMenu : MonoBehaviour {
 
 	public void setTitle(string txt)
 	{
+		foreach (Transform child in gameObject.transform.GetChild(0).transform)
+		{
+			if (child.name == "Title")
+			{
+				child.GetComponent<TextMesh>().text = txt;
+			}
+		}
 	}
 
 	// Update is called once per frame

@@ -67,12 +67,15 @@ public class CountdownScript : MonoBehaviour {
 		if( activ )
 		{
 
-			// The bonus adds 5 to the shown seconds and restarts timing from now. This drops the
-			// fraction of the current second.
+			// The bonus adds 5 to the shown seconds and, while the clock runs, restarts timing from
+			// now. This drops the fraction of the current second. A paused clock stays paused.
 			int newCountdown = currentCountdown + 5;
 			countdownTime = newCountdown;
-			paused = true;
-			count ();
+			if( !paused )
+			{
+				paused = true;
+				count ();
+			}
 		}
 	}
 

@@ -96,10 +96,9 @@ public class DifficultyMenuScript : MonoBehaviour {
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			if(Physics.Raycast (ray, out hit)) {
 				int diff = 0;
-				// The back button is hit-tested but has no action; it still stops the later
-				// difficulty branches from matching.
+				// The back button returns to the main menu.
 				if(hit.transform == btnBack.transform) {
-
+					fader.transition(gameObject, MainMenu);
 				}else if(hit.transform == dark.transform) {
 					hideMagoo();
 				}else if(hit.transform == diff1.transform.GetChild(0).transform) {

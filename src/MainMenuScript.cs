@@ -98,6 +98,7 @@ public class MainMenuScript : MonoBehaviour
             else if (nazad == 2)
             {
                 Debug.Log("Main Menu Script 2");
+                mainmenu1 = true;
                 CampaignChooser.SetActive(true);
                 gameObject.SetActive(false);
             }
@@ -113,7 +114,7 @@ public class MainMenuScript : MonoBehaviour
             PlayerPrefs.SetInt("HomeBtn", 0);
         }
 
-        // This runs for every path except HomeBtn 1, so value 3 calls gotoDifficulty twice.
+        // This runs for every path except HomeBtn 1 and 2, so value 3 calls gotoDifficulty twice.
         if (!mainmenu1)
         {
             gotoDifficulty();
