@@ -61,9 +61,14 @@ namespace ArabicSupport
 		{
 			List<char> chars = line.Where(c => showTashkeel || !IsTashkeel(c)).Select(c => useHinduNumbers && c >= '0' && c <= '9' ? (char)('\u0660' + c - '0') : c).ToList();
 			StringBuilder shaped = new StringBuilder();
+			int ligatureAlef = -1;
 			for (int i = 0; i < chars.Count; i++)
 			{
 				char c = chars[i];
+				if (i == ligatureAlef)
+				{
+					continue;
+				}
 				if (Forms(c) == 0)
 				{
 					shaped.Append(c);
@@ -74,7 +79,7 @@ namespace ArabicSupport
 				if (c == Lam && next >= 0 && LamAlef(chars[next]) != 0)
 				{
 					shaped.Append((char)(LamAlef(chars[next]) + (joinsBefore ? 1 : 0)));
-					chars.RemoveAt(next);
+					ligatureAlef = next;
 					continue;
 				}
 				bool joinsAfter = Forms(c) == 4 && next >= 0 && Forms(chars[next]) > 1;

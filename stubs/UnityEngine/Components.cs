@@ -73,15 +73,12 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1;
-		public bool isPlaying { get; private set; }
 
-		public void Play()
+		public void Play() => Debug.Log("sound " + name);
+
+		public void Stop()
 		{
-			isPlaying = true;
-			Debug.Log("sound " + name);
 		}
-
-		public void Stop() => isPlaying = false;
 	}
 
 	public class ParticleSystem : Component
