@@ -512,9 +512,10 @@ public class DialogsScript : MonoBehaviour {
 		{
 			if( gameActive ) 
 			{
-				// Escape toggles pause only when no tween runs, settings is closed and the pause
-				// button is visible. That button is hidden once a dialog is open.
-				if( !animating && !settingsScreen.activeSelf && pauseBtn.activeSelf ) 
+				// Escape toggles pause only when no tween runs and settings is closed: it pauses
+				// while the pause button is visible, and resumes from the pause dialog, which hides
+				// that button.
+				if( !animating && !settingsScreen.activeSelf && (pauseBtn.activeSelf || pauza) ) 
 				{
 					if(pauza)
 					{

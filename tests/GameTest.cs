@@ -89,7 +89,12 @@ public abstract class GameTest : IDisposable
 
 	static float PanelY => Find("MathPanel").transform.position.y;
 
-	protected static bool WaitForEquation() => RunUntil(() => PanelY > -0.001f, 30);
+	/// <summary>Waits for the math panel to show an equation; false when the level ends instead.</summary>
+	protected static bool WaitForEquation()
+	{
+		RunUntil(() => PanelY > -0.001f || Shown("Dialogs/Win") || Shown("Dialogs/Lose"), 30);
+		return PanelY > -0.001f;
+	}
 
 	/// <summary>The value of the equation on the math panel, worked out as a player does.</summary>
 	protected static int Solve()
@@ -100,13 +105,33 @@ public abstract class GameTest : IDisposable
 		return parts[1] switch { "+" => a + b, "-" => a - b, "x" => a * b, _ => a / b };
 	}
 
-	/// <summary>Taps the right or a wrong answer, then waits for the next equation; false when none comes.</summary>
-	protected static bool Answer(bool right)
+	/// <summary>Taps the tile of the right or of a wrong answer.</summary>
+	protected static void TapAnswer(bool right)
 	{
 		string value = Solve().ToString();
 		string tile = new[] { "Answer1", "Answer2", "Answer3" }.First(a => (Text("MathPanel/" + a + "/Text") == value) == right);
 		Host.Tap(Find("MathPanel/" + tile + "/Tile").transform);
+	}
+
+	/// <summary>Answers, then waits for the next equation; false when none comes.</summary>
+	protected static bool Answer(bool right)
+	{
+		TapAnswer(right);
+		return WaitForNext();
+	}
+
+	protected static bool WaitForNext()
+	{
 		RunUntil(() => PanelY < -13.9f, 5);
 		return WaitForEquation();
+	}
+
+	/// <summary>Answers right until the level ends; true when it was won.</summary>
+	protected static bool Win()
+	{
+		while (Answer(true))
+		{
+		}
+		return Shown("Dialogs/Win");
 	}
 }
