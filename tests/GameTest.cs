@@ -96,10 +96,10 @@ public abstract class GameTest : IDisposable
 		return PanelY > -0.001f;
 	}
 
-	/// <summary>The value of the equation on the math panel, worked out as a player does.</summary>
-	protected static int Solve()
+	/// <summary>The value of an equation as the math panel shows it, worked out as a player does.</summary>
+	protected static int Value(string equation)
 	{
-		string[] parts = Text("MathPanel/Equation/Text").Split(' ');
+		string[] parts = equation.Split(' ');
 		int a = int.Parse(parts[0]);
 		int b = int.Parse(parts[2]);
 		return parts[1] switch { "+" => a + b, "-" => a - b, "x" => a * b, _ => a / b };
@@ -108,7 +108,7 @@ public abstract class GameTest : IDisposable
 	/// <summary>Taps the tile of the right or of a wrong answer.</summary>
 	protected static void TapAnswer(bool right)
 	{
-		string value = Solve().ToString();
+		string value = Value(Text("MathPanel/Equation/Text")).ToString();
 		string tile = new[] { "Answer1", "Answer2", "Answer3" }.First(a => (Text("MathPanel/" + a + "/Text") == value) == right);
 		Host.Tap(Find("MathPanel/" + tile + "/Tile").transform);
 	}

@@ -107,12 +107,20 @@ namespace ArabicSupport
 			return j < 0 ? ' ' : chars[j];
 		}
 
-		/// <summary>Reverses the line for a left-to-right renderer; runs of Latin letters and digits keep their order.</summary>
+		/// <summary>
+		/// Reverses the line for a left-to-right renderer; runs of Latin letters and digits keep their
+		/// order, and tashkeel marks stay after their letter.
+		/// </summary>
 		static string Reverse(string line)
 		{
 			List<string> pieces = new List<string>();
 			for (int i = 0; i < line.Length;)
 			{
+				if (IsTashkeel(line[i]) && pieces.Count > 0)
+				{
+					pieces[pieces.Count - 1] += line[i++];
+					continue;
+				}
 				int end = i;
 				while (end < line.Length && KeepsOrder(line[end]))
 				{
