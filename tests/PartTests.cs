@@ -134,12 +134,11 @@ public class PartTests : GameTest
 		IDisposable interval = EasyTimer.SetInterval(() => Interlocked.Increment(ref ticks), 20);
 		using (EasyTimer.SetTimeout(() => Interlocked.Increment(ref once), 20))
 		{
-			Thread.Sleep(300);
+			Assert.True(SpinWait.SpinUntil(() => Volatile.Read(ref ticks) >= 3 && Volatile.Read(ref once) == 1, 5000));
 			interval.Dispose();
-			Thread.Sleep(50);
+			Thread.Sleep(300);
 			int stopped = Volatile.Read(ref ticks);
-			Thread.Sleep(150);
-			Assert.True(stopped >= 3);
+			Thread.Sleep(300);
 			Assert.Equal(stopped, Volatile.Read(ref ticks));
 			Assert.Equal(1, once);
 		}
