@@ -95,7 +95,7 @@ public static class Program
 		Console.WriteLine(text != null && text.text.Length > 0 ? path + ": " + text.text.Replace("\n", " | ") : path);
 		foreach (Transform child in t)
 		{
-			if (child.gameObject.activeSelf)
+			if (child.gameObject.activeSelf && child.localScale.x != 0)
 			{
 				Show(child, path + "/" + child.name);
 			}

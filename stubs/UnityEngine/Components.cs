@@ -30,11 +30,7 @@ namespace UnityEngine
 	{
 		internal Material ownMaterial;
 
-		public Material material
-		{
-			get => ownMaterial ??= new Material();
-			set => ownMaterial = value;
-		}
+		public Material material => ownMaterial ??= new Material();
 
 		/// <summary>The box the object's scale covers around its position.</summary>
 		public Bounds bounds => new Bounds(transform.position, transform.lossyScale);

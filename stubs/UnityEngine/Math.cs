@@ -31,8 +31,6 @@ namespace UnityEngine
 		public static Vector3 operator *(Vector3 a, float f) => new Vector3(a.x * f, a.y * f, a.z * f);
 
 		public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-
-		public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
 	}
 
 	/// <summary>A rotation; Euler angles are applied Z first, then X, then Y, in degrees.</summary>
@@ -110,8 +108,6 @@ namespace UnityEngine
 
 		public static Color red => new Color(1, 0, 0, 1);
 		public static Color white => new Color(1, 1, 1, 1);
-
-		public override string ToString() => $"RGBA({r:0.###}, {g:0.###}, {b:0.###}, {a:0.###})";
 	}
 
 	public struct Bounds
