@@ -240,7 +240,10 @@ public static class Scenes
 		main.obstacleHolder = Node("Obstacles");
 		Quad("Obstacle", main.obstacleHolder);
 		main.pins = Node("Pins");
-		Quad("Pin", main.pins).AddComponent<PinBehavior>();
+		PinBehavior pin = Quad("Pin", main.pins).AddComponent<PinBehavior>();
+		pin.tabla1 = Art("pins1");
+		pin.tabla2 = Art("pins2");
+		pin.tabla3 = Art("pins3");
 		main.claw = Node("Claw");
 		for (int i = 0; i < 5; i++)
 		{
