@@ -134,9 +134,6 @@ namespace UnityEngine
 
 		/// <summary>The upper bound is excluded.</summary>
 		public static int Range(int min, int max) => max <= min ? min : source.Next(min, max);
-
-		/// <summary>Both bounds are included.</summary>
-		public static float Range(float min, float max) => min + (float)source.NextDouble() * (max - min);
 	}
 
 	/// <summary>Time of the fixed-step frame loop; it never waits on the wall clock.</summary>
