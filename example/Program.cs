@@ -7,6 +7,7 @@ using UnityEngine;
 public static class Program
 {
 	const float Settle = 0.5f;
+	const string Usage = "? commands: tap PATH, escape, wait SECONDS, send PATH METHOD [ARG], pause, resume, show [PATH]";
 
 	public static void Main(string[] args)
 	{
@@ -31,6 +32,10 @@ public static class Program
 			catch (Exception e) when (e is FormatException || e is ArgumentException)
 			{
 				Console.WriteLine("? " + e.Message);
+			}
+			catch (IndexOutOfRangeException)
+			{
+				Console.WriteLine(Usage);
 			}
 		}
 	}
@@ -66,7 +71,7 @@ public static class Program
 			Show(words.Length > 1 ? words[1] : null);
 			break;
 		default:
-			Console.WriteLine("? commands: tap PATH, escape, wait SECONDS, send PATH METHOD [ARG], pause, resume, show [PATH]");
+			Console.WriteLine(Usage);
 			break;
 		}
 	}
@@ -78,7 +83,7 @@ public static class Program
 		Console.WriteLine("scene " + Host.LoadedScene);
 		if (path == null)
 		{
-			foreach (GameObject root in Host.Roots.Where(r => r.activeInHierarchy))
+			foreach (GameObject root in Host.Roots.Where(r => r.activeInHierarchy && r.transform.localScale.x != 0))
 			{
 				Show(root.transform, root.name);
 			}

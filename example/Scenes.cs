@@ -319,10 +319,10 @@ public static class Scenes
 		panel.t5 = Quad("Board", panelObject).transform;
 		panel.tabla1 = Art("board1");
 		panel.tabla2 = Art("board2");
-		panel.timeButton = Quad("TimeButton", panelObject);
-		panel.timeCounter = Label("TimeCount", panelObject);
-		panel.moveButton = Quad("MoveButton", panelObject);
-		panel.moveCounter = Label("MoveCount", panelObject);
+		panel.timeButton = Quad("TimeButton", main.timePanel);
+		panel.timeCounter = Label("TimeCount", main.timePanel);
+		panel.moveButton = Quad("MoveButton", main.movePanel);
+		panel.moveCounter = Label("MoveCount", main.movePanel);
 		panel.bulbButton = Quad("BulbButton", panelObject);
 		panel.bulbCounter = Label("BulbCount", panelObject);
 	}

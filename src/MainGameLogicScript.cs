@@ -306,6 +306,11 @@ public class MainGameLogicScript: MonoBehaviour
 
     private void getMathEquation()
     {
+        // Once a bomb has exploded the level is lost and no further equation is asked.
+        if (soundScript.bombExploded)
+        {
+            return;
+        }
         ArrayList matted = matish.Generate(difficulty, level);
 	    mathPanel.setAndShow (matted);
 
@@ -329,8 +334,13 @@ public class MainGameLogicScript: MonoBehaviour
 
     public void animationEnded()
     {
-        // While the level is still running this either ends on no remaining moves or asks the next
-        // equation; otherwise the level was finished and the win is scored.
+        // After a bomb has exploded nothing follows; while the level is still running this either
+        // ends on no remaining moves or asks the next equation; otherwise the level was finished
+        // and the win is scored.
+        if (soundScript.bombExploded)
+        {
+            return;
+        }
         if (gameActive)
         {
             if (noMoves)

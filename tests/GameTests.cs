@@ -61,22 +61,24 @@ public class GameTests : GameTest
 	public void HelpersAddMovesTimeAndAnswerUntilTheirCountIsZero()
 	{
 		StartLevel(1, 1, 1);
-		Tap("MathPanel/MoveButton");
+		Host.Tap(Find("MathPanel").GetComponent<MathPanelScript>().timeButton.transform);
+		Assert.Equal(50, PlayerPrefs.GetInt("HelpTime"));
+		Tap("Moves/MoveButton");
 		Assert.Equal("09", Text("Moves/Counter"));
-		Assert.Equal("49", Text("MathPanel/MoveCount"));
+		Assert.Equal("49", Text("Moves/MoveCount"));
 		Tap("MathPanel/BulbButton");
 		Assert.True(WaitForNext());
 		Assert.Equal("0010", Text("Score"));
 		Assert.Equal(49, PlayerPrefs.GetInt("HelpBulb"));
 
 		StartLevel(2, 1, 1);
-		Tap("MathPanel/TimeButton");
+		Tap("Time/TimeButton");
 		Assert.Equal("23", Text("Time/Countdown"));
 		Assert.Equal(49, PlayerPrefs.GetInt("HelpTime"));
 
 		PlayerPrefs.SetInt("HelpMoves", 0);
 		StartLevel(1, 1, 1);
-		Tap("MathPanel/MoveButton");
+		Tap("Moves/MoveButton");
 		Assert.Equal("07", Text("Moves/Counter"));
 		Assert.Equal(0, PlayerPrefs.GetInt("HelpMoves"));
 	}

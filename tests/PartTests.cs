@@ -114,7 +114,7 @@ public class PartTests : GameTest
 		GameObject gui = new GameObject("Gui");
 		GUIText guiText = gui.AddComponent<GUIText>();
 		FixGUITextCS fixGui = gui.AddComponent<FixGUITextCS>();
-		fixGui.text = salam;
+		fixGui.text = "(\u0633\u064E\u0644\u0627\u0645) 3.5";
 		fixGui.tashkeel = false;
 		fixGui.hinduNumbers = false;
 		GameObject example = new GameObject("Example");
@@ -122,7 +122,7 @@ public class PartTests : GameTest
 		example.AddComponent<SetArabicTextExample>().text = "Hello";
 		Host.Frame();
 		Assert.Equal("\u0661\u0662 \uFEE1\uFEFC\uFEB3\u064E", meshText.text);
-		Assert.Equal("12 \uFEE1\uFEFC\uFEB3", guiText.text);
+		Assert.Equal("3.5 (\uFEE1\uFEFC\uFEB3)", guiText.text);
 		Assert.EndsWith("Will appear correctly as:\nHello", exampleText.text);
 	}
 

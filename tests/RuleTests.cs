@@ -122,6 +122,15 @@ public class RuleTests : GameTest
 		Assert.Contains("sound Explosion", Log());
 		Assert.True(Shown("Bomb/Explosion"));
 		Assert.True(Shown("Dialogs/Lose"));
+		for (int i = 0; i < 4; i++)
+		{
+			Host.Run(2);
+			Assert.False(Shown("PauseButton"));
+			TapAnswer(true);
+		}
+		Host.Run(5);
+		Assert.False(Shown("Dialogs/Win"));
+		Assert.False(PlayerPrefs.HasKey("Level-3-1-1"));
 	}
 
 	[Fact]

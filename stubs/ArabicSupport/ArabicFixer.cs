@@ -10,6 +10,9 @@ namespace ArabicSupport
 	{
 		const char Lam = '\u0644';
 
+		/// <summary>Bracket pairs, each opening bracket followed by its closing one.</summary>
+		const string Brackets = "()[]{}";
+
 		/// <summary>
 		/// Forms for the letters U+0621 to U+064A: how many presentation forms each has (isolated,
 		/// final, initial, medial) from U+FE80 on. 4 joins on both sides, 2 on the right only, 1 not
@@ -108,8 +111,9 @@ namespace ArabicSupport
 		}
 
 		/// <summary>
-		/// Reverses the line for a left-to-right renderer; runs of Latin letters and digits keep their
-		/// order, and tashkeel marks stay after their letter.
+		/// Reverses the line for a left-to-right renderer; runs of Latin letters and digits, with the
+		/// spaces and punctuation between them, keep their order, tashkeel marks stay after their
+		/// letter, and brackets in the right-to-left text are mirrored.
 		/// </summary>
 		static string Reverse(string line)
 		{
@@ -125,8 +129,20 @@ namespace ArabicSupport
 				while (end < line.Length && KeepsOrder(line[end]))
 				{
 					end++;
+					int gap = end;
+					while (gap < line.Length && (char.IsWhiteSpace(line[gap]) || char.IsPunctuation(line[gap])))
+					{
+						gap++;
+					}
+					end = gap < line.Length && KeepsOrder(line[gap]) ? gap : end;
 				}
-				end = end == i ? i + 1 : end;
+				if (end == i)
+				{
+					int bracket = Brackets.IndexOf(line[i]);
+					pieces.Add((bracket < 0 ? line[i] : Brackets[bracket ^ 1]).ToString());
+					i++;
+					continue;
+				}
 				pieces.Add(line.Substring(i, end - i));
 				i = end;
 			}
