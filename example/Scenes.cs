@@ -190,9 +190,9 @@ public static class Scenes
 		story.backTexture5 = Art("background5");
 	}
 
-	static GameObject Badge(string name, GameObject parent)
+	static GameObject Badge(string name, GameObject parent, bool active = true)
 	{
-		GameObject badge = Quad(name, parent);
+		GameObject badge = Quad(name, parent, active);
 		Quad("Art", badge);
 		Quad("Label", badge);
 		Label("Text", badge);
@@ -301,7 +301,7 @@ public static class Scenes
 		dialogs.pauseScreen = Screen("Pause", dialogsObject);
 		dialogs.announcementScreen = Node("Announcement", dialogsObject, false);
 		dialogs.settingsScreen = Node("SettingsScreen", dialogsObject, false);
-		dialogs.NewBestBadge = Badge("NewBest", dialogsObject);
+		dialogs.NewBestBadge = Badge("NewBest", dialogsObject, false);
 		dialogs.facebookShare = Badge("Facebook", dialogsObject);
 		dialogs.mainButtons = Node("Buttons", dialogsObject, false);
 		dialogs.btnHome = Quad("Home", dialogs.mainButtons);
