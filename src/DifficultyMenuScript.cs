@@ -131,7 +131,6 @@ public class DifficultyMenuScript : MonoBehaviour {
 				if(diff != 0) {
 					PlayerPrefs.SetInt("Difficulty", diff);
 					PlayerPrefs.Save();
-					soundScript.clickSound();
 					// Blocks a second click from starting another pulse or a double transition
 					// until endAnimation runs.
 					if(!animated) {

@@ -105,6 +105,7 @@ public class MainMenuScript : MonoBehaviour
             else if (nazad == 3)
             {
                 Debug.Log("Main Menu Script 3");
+                mainmenu1 = true;
                 gotoDifficulty();
             }
         }
@@ -114,7 +115,7 @@ public class MainMenuScript : MonoBehaviour
             PlayerPrefs.SetInt("HomeBtn", 0);
         }
 
-        // This runs for every path except HomeBtn 1 and 2, so value 3 calls gotoDifficulty twice.
+        // This runs for every path except HomeBtn 1, 2 and 3, which open their own screen.
         if (!mainmenu1)
         {
             gotoDifficulty();

@@ -152,6 +152,7 @@ public class MathPanelScript : MonoBehaviour {
 			setUp();
 			break;
 		case 5:
+			col = getCol(255.0f, 255.0f, 255.0f);
 			tabla.gameObject.GetComponent<Renderer>().material.SetTexture("_MainTex", tabla1);
 			red = 3;
 			kolona = 0;

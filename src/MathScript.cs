@@ -198,6 +198,10 @@ public class MathScript {
 		} else {
 			down = opt2 + temp;
 		}
+		// A wrong answer placed above must not meet the other one.
+		if(down == opt3) {
+			opt3++;
+		}
 		list.Add(part1.ToString() + " x " + part2.ToString());
 		list.Add(opt2.ToString());
 		list.Add(opt3.ToString());
@@ -223,6 +227,9 @@ public class MathScript {
 		oldEquation = opt1;
 		int opt3 = part2 + 2;
 		int opt4 = part2 - 2;
+		if(opt4 < 0) {
+			opt4 = 0;
+		}
 		list.Add(opt2.ToString() + " ÷ " + part1.ToString());
 		list.Add(part2.ToString());
 		list.Add(opt3.ToString());

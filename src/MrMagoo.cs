@@ -9,6 +9,8 @@ public class MrMagoo : MonoBehaviour {
 	public GameObject darknessPlane, rightHand, leftHand, head, tekst;
 	public MainGameLogicScript mainScript;
 	private Color col1, col2;
+	private Quaternion rightRest, leftRest, headRest;
+	private bool shown;
 
 	private bool pressed;
 	// Use this for initialization
@@ -24,6 +26,10 @@ public class MrMagoo : MonoBehaviour {
 		// Starts thirty units to the left, out of view; showMe and hideMe move it by thirty
 		// relative to its position.
 		gameObject.transform.Translate(-30f, 0f, 0f);
+		// The limbs' rest rotations, which showMe restores before animateHim turns them again.
+		rightRest = rightHand.transform.rotation;
+		leftRest = leftHand.transform.rotation;
+		headRest = head.transform.rotation;
 
 	}
 	
@@ -77,6 +83,10 @@ public class MrMagoo : MonoBehaviour {
 	}
 	public void showMe(string txt)
 	{
+		shown = true;
+		rightHand.transform.rotation = rightRest;
+		leftHand.transform.rotation = leftRest;
+		head.transform.rotation = headRest;
 		tekst.transform.GetComponent<TextMesh>().text = txt;
 		showDarkness();
 		// Darkness fades in after a one second delay while the character slides in; the limbs move
@@ -96,6 +106,13 @@ public class MrMagoo : MonoBehaviour {
 
 	public void hideMe()
 	{
+		// Only a shown overlay hides, so a click on the backdrop while it is hidden or hiding does
+		// nothing.
+		if (!shown)
+		{
+			return;
+		}
+		shown = false;
 		hideDarkness();
 		HOTween.To(this.gameObject.transform, .5f, new TweenParms().Ease(EaseType.EaseInCubic).Prop("position", new Vector3(-30f, 0f, 0f), true).OnComplete(backToGame));
 	}

@@ -347,7 +347,7 @@ public class PathManager {
 						}
 						breaker = true;
 						HOTween.To(this.emiter.transform, 0.0F, 
-						new TweenParms().Delay(delay).Ease(EaseType.Linear).Prop("position", emitPos, true).OnComplete(explodePin));
+						new TweenParms().Delay(delay).Ease(EaseType.Linear).Prop("position", emitPos, false).OnComplete(explodePin));
 					}
 				}
 
@@ -897,7 +897,7 @@ public class PathManager {
 		tmp4.x = kolona * (1/this.Tiles);
 		tmp4.y = (red+visina) * (1/this.Tiles);
 		
-		Mesh mesh = new Mesh();
+		Mesh mesh;
 		
 		MeshFilter meshf = new MeshFilter ();
 		meshf = segment.GetComponent("MeshFilter")as MeshFilter;

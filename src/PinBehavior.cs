@@ -59,7 +59,7 @@ public class PinBehavior : MonoBehaviour
 		uvv4.x = kolona * (1.0f / Tiles);
 		uvv4.y = (red + visina) * (1.0f / Tiles);
 		
-		Mesh mesh = new Mesh ();
+		Mesh mesh;
 		MeshFilter wall = new MeshFilter ();
 		wall = (MeshFilter)gameObject.GetComponent ("MeshFilter");
 		mesh = wall.mesh;

@@ -140,9 +140,9 @@ public class PrizeScript : MonoBehaviour
 				}				
 				break;
 			case 5:
-				HOTween.To (winnerPlane.gameObject.transform, 0, "rotation", new Vector3 (0, 0, -45), true);
 				HOTween.To (tabla.gameObject.transform, 0, "rotation", new Vector3 (0, 0, -45), true);
 				if (i == 0) {
+					HOTween.To (winnerPlane.gameObject.transform, 0, "rotation", new Vector3 (0, 0, -45), true);
 					winnerPlane.gameObject.GetComponent<Renderer>().material.SetTexture("_MainTex", tabla2);
 				}
 				tabla.gameObject.GetComponent<Renderer>().material.SetTexture("_MainTex", tabla2);
@@ -204,7 +204,7 @@ public class PrizeScript : MonoBehaviour
 		uvv4.x = kolona * (1.0f / Tiles);
 		uvv4.y = (red + visina) * (1.0f / Tiles);
 		
-		Mesh mesh = new Mesh ();
+		Mesh mesh;
 		MeshFilter wall = new MeshFilter ();
 		wall = (MeshFilter)tabla.GetComponent ("MeshFilter");
 		mesh = wall.mesh;

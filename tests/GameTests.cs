@@ -12,12 +12,18 @@ public class GameTests : GameTest
 		Tap("DifficultyMenu/Difficulty1/Button");
 		Tap("CampaignChooser/Campaign1/Button");
 		Tap("LevelChooser/Level1/Button");
-		Tap("Intermezzo/Background");
+		Host.Tap(Find("Intermezzo/Background").transform);
+		RunUntil(() => Host.LoadedScene == "Game", 5);
+		// The scoring effect's spot, set away from the origin before the game reads it.
+		Transform emitter = Find("Emitter").transform;
+		emitter.position = new Vector3(2, 9, 0);
+		Host.Frame();
 		Assert.True(WaitForEquation());
 		Assert.Contains("android levelStarted 1 1", Log());
 		float start = Find("Claw").transform.position.y;
 		Assert.True(Answer(true));
 		Assert.Equal("0010", Text("Score"));
+		Assert.Equal(new Vector3(2, 9, 0), emitter.position);
 		Assert.NotEqual(start, Find("Claw").transform.position.y);
 		Assert.True(Answer(true));
 		Assert.False(Answer(true));

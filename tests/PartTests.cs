@@ -95,13 +95,26 @@ public class PartTests : GameTest
 		Assert.Equal(-30, overlay.transform.position.x, 3);
 		magoo.showMe("BRAVO");
 		Assert.Equal("BRAVO", Text("Overlay/Text"));
-		Host.Run(1.6f);
+		Host.Run(2.6f);
 		Assert.Equal(0, overlay.transform.position.x, 3);
+		float raised = magoo.rightHand.transform.rotation.eulerAngles.z;
 		string equation = Text("MathPanel/Equation/Text");
 		Tap("Overlay/Backdrop");
 		Host.Run(0.5f);
 		Assert.Equal(-30, overlay.transform.position.x, 3);
 		Assert.NotEqual(equation, Text("MathPanel/Equation/Text"));
+
+		// A second tap on the hidden overlay does nothing, and showing it again raises the hand
+		// as far as the first time.
+		equation = Text("MathPanel/Equation/Text");
+		Tap("Overlay/Backdrop");
+		Host.Run(0.5f);
+		Assert.Equal(-30, overlay.transform.position.x, 3);
+		Assert.Equal(equation, Text("MathPanel/Equation/Text"));
+		magoo.showMe("BRAVO");
+		Host.Run(2.6f);
+		Assert.Equal(0, overlay.transform.position.x, 3);
+		Assert.Equal(raised, magoo.rightHand.transform.rotation.eulerAngles.z, 3);
 	}
 
 	[Fact]
