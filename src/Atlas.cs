@@ -29,8 +29,8 @@ public class Atlas : MonoBehaviour {
 		uvv4.x = kolona * (1.0f/Tiles);
 		uvv4.y = (red + visina)* (1.0f/Tiles);
 		
-		Mesh mesh = new Mesh();
-		MeshFilter wall = new MeshFilter();
+		Mesh mesh;
+		MeshFilter wall;
 		wall = (MeshFilter)gameObject.GetComponent("MeshFilter");
 		mesh = wall.mesh;
 		// The order is corner 1, 2, 4, 3, which must match the vertex order of the mesh.

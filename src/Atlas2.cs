@@ -28,8 +28,8 @@ public class Atlas2 : MonoBehaviour {
 		uvv4.x = kolona * (1.0f/Tiles);
 		uvv4.y = (red + visina)* (1.0f/Tiles);
 		
-		Mesh mesh = new Mesh();
-		MeshFilter wall = new MeshFilter();
+		Mesh mesh;
+		MeshFilter wall;
 		wall = (MeshFilter)gameObject.GetComponent("MeshFilter");
 		mesh = wall.mesh;
 		mesh.uv = new Vector2[] {uvv1,uvv2,uvv4,uvv3};

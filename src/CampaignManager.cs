@@ -10,7 +10,7 @@ public class CampaignManager {
 	public void loadCampaign(int num) {
 		// Reads Resources/json/campaign<num>; textAsset is null when that file does not exist.
 		TextAsset textAsset = (TextAsset) Resources.Load("json/campaign"+num, typeof(TextAsset));
-		string jsonString = textAsset.text.ToString();
+		string jsonString = textAsset.text;
 		
 		JSONNode jsonNode = JSON.Parse(jsonString);
 		JSONArray peopleArray = jsonNode["levels"].AsArray;

@@ -69,8 +69,7 @@ public class CountdownScript : MonoBehaviour {
 
 			// The bonus adds 5 to the shown seconds and, while the clock runs, restarts timing from
 			// now. This drops the fraction of the current second. A paused clock stays paused.
-			int newCountdown = currentCountdown + 5;
-			countdownTime = newCountdown;
+			countdownTime = currentCountdown + 5;
 			if( !paused )
 			{
 				paused = true;

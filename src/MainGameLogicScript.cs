@@ -268,11 +268,10 @@ public class MainGameLogicScript: MonoBehaviour
 
     private void buildScene()
     {
-        var xml = campManager.currentLevel;
         int[,] clawPath = campManager.currentLevel.clawPath;
         // The path holds one more point than the number of steps needed, so a 5-point path needs 4
         // correct answers.
-        minMoves = xml.clawPathCount-1;
+        minMoves = campManager.currentLevel.clawPathCount-1;
         pManager.build(clawPath, campManager.currentLevel.clawPathCount, campManager.currentLevel.obstacles, campManager.currentLevel.bombs);
         // Campaigns 2 and 4 are timed, with six seconds allowed per required move, e.g. 4 moves
         // give 24 seconds.
@@ -384,10 +383,9 @@ public class MainGameLogicScript: MonoBehaviour
             int star = 1;
             if (timedGame)
             {
-                int cnts = (int)cntdwnScript.currentCountdown;
                 // Ratio of total time to remaining time: 30 of 30 left gives 1.0 and three stars,
                 // 10 left gives 3.0 and one star.
-                float p = (float)maxTime/cnts;
+                float p = (float)maxTime/cntdwnScript.currentCountdown;
                 if (p >= 3.0f)
                 {
                     star = 1;

@@ -171,11 +171,7 @@ public class MathPanelScript : MonoBehaviour {
 	/// alpha.
 	/// </summary>
 	Color getCol(float r, float g, float b) {
-		float rr = r/255.0f;
-		float rg = g/255.0f;
-		float rb = b/255.0f;
-		Color xx = new Color(rr,rg,rb,1);
-		return xx;
+		return new Color(r/255.0f,g/255.0f,b/255.0f,1);
 	}
 
 	// Update is called once per frame

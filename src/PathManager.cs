@@ -395,7 +395,7 @@ public class PathManager {
 						int ypos = this.advancedArray[this.currentAnimationPoint+1, 1];
 						float xposi = this.levelXposition + xpos * kvadrat - 7.8F;
 						float yposi = this.levelYposition + ypos * kvadrat - 12.8F;
-						Transform inst = Transform.Instantiate(bonusnew, new Vector3(xposi, -yposi, oldpos.z), Quaternion.identity) as Transform;
+						Transform inst = Transform.Instantiate(bonusnew, new Vector3(xposi, -yposi, oldpos.z), Quaternion.identity);
 						inst.transform.GetComponent<BonusBehavior>().mainScript = this.mainScript;
 						if(this.mainScript.timedGame == true){
 							inst.transform.GetComponent<BonusBehavior>().timed = true;
@@ -516,14 +516,13 @@ public class PathManager {
 		for(int i = 0; i < bmbLen; i++){
 			float xbomb = this.levelXposition + bmbs[i].x*kvadrat-7.6F;
 			float ybomb = this.levelYposition + (bmbs[i].y+1)*kvadrat-13.1F;
-			Transform inst = Transform.Instantiate(bombNew, new Vector3(xbomb, -ybomb, -13F), Quaternion.identity) as Transform;
+			Transform inst = Transform.Instantiate(bombNew, new Vector3(xbomb, -ybomb, -13F), Quaternion.identity);
 			inst.transform.GetComponent<BombBehaviour>().init(bmbs[i].x, bmbs[i].y+1, bmbs[i].moves, this.mainScript);
 			inst.parent = this.bomb.transform.parent;
 			this.bombsArray[i] = inst;
 		}
 		this.bomb.gameObject.SetActive(false);
 		
-		Obstacle[] oba = obs;
 		Transform jarak = this.obstacleHolder.gameObject.transform.GetChild(0).transform;
 		Transform newPin = this.pinHolder.gameObject.transform.GetChild(0).transform;
 		int cter = 0;
@@ -532,7 +531,7 @@ public class PathManager {
 		for(int i = 1; i < len-1; i++){
 			float xpin = this.levelXposition+ pArray[i,0]*kvadrat - 7.8F;
 			float ypin = this.levelYposition+ pArray[i,1]*kvadrat - 12.8F;
-			Transform inst = Transform.Instantiate(newPin, new Vector3(xpin, -ypin, -12F), Quaternion.identity) as Transform;
+			Transform inst = Transform.Instantiate(newPin, new Vector3(xpin, -ypin, -12F), Quaternion.identity);
 			//hide visibility pins if bomb over them
 			for(int j = 0; j < bmbLen; j++){
 				// A bomb at (x, y) sits on grid row y+1, so a pin under a bomb starts invisible;
@@ -554,10 +553,10 @@ public class PathManager {
 		newPin.gameObject.SetActive(false);
 		
 		for(int i = 0; i < obsLen; i++){
-			float xobs = this.levelXposition+ oba[i].x*kvadrat - 7.6F;
-			float yobs = this.levelYposition+ oba[i].y*kvadrat - 11.0F;
-			for(int j = 0; j < oba[i].width;j++){
-				Transform inst = Transform.Instantiate(jarak, new Vector3(xobs, -yobs, 0F), Quaternion.identity) as Transform;
+			float xobs = this.levelXposition+ obs[i].x*kvadrat - 7.6F;
+			float yobs = this.levelYposition+ obs[i].y*kvadrat - 11.0F;
+			for(int j = 0; j < obs[i].width;j++){
+				Transform inst = Transform.Instantiate(jarak, new Vector3(xobs, -yobs, 0F), Quaternion.identity);
 				inst.parent = jarak.parent;
 				obstacle_array[obstacleCounter] = inst;
 				obstacleCounter++;
@@ -565,23 +564,23 @@ public class PathManager {
 				// Picks the atlas tile by where the obstacle piece sits in the row: row starts,
 				// row ends at column 4, and the last piece of a run that reaches column 4 use end
 				// tiles, while others use start, end or middle tiles.
-				if(oba[i].x == 0 && j == 0){
-					if(oba[i].width > 1){
+				if(obs[i].x == 0 && j == 0){
+					if(obs[i].width > 1){
 						setupMesh(inst, 2, 2, 2, 1);
 					}else{
 						setupMesh(inst, 0, 2, 2, 1);
 					}
-				}else if(oba[i].x == 4){
+				}else if(obs[i].x == 4){
 					setupMesh(inst, 2, 4, 2, 1);
-				}else if(oba[i].x == 1 && oba[i].width == 4 && j == 3){
+				}else if(obs[i].x == 1 && obs[i].width == 4 && j == 3){
 					setupMesh(inst, 2, 4, 2, 1);
-				}else if(oba[i].x == 2 && oba[i].width == 3 && j == 2){
+				}else if(obs[i].x == 2 && obs[i].width == 3 && j == 2){
 					setupMesh(inst, 2, 4, 2, 1);
-				}else if(oba[i].x == 3 && oba[i].width == 2 && j == 1){
+				}else if(obs[i].x == 3 && obs[i].width == 2 && j == 1){
 					setupMesh(inst, 2, 4, 2, 1);
-				}else if(j == 0 && oba[i].x != 0){
+				}else if(j == 0 && obs[i].x != 0){
 					setupMesh(inst, 1, 2, 2, 1);
-				}else if(j == oba[i].width-1){
+				}else if(j == obs[i].width-1){
 					setupMesh(inst, 1, 4, 2, 1);
 				}else{
 					setupMesh(inst, 1, 3, 2, 1);
@@ -749,7 +748,7 @@ public class PathManager {
 		for(int i = 0; i < segCounter; i++){
 			float xpin = this.levelXposition+ segments[i].xpos - 7F;
 			float ypin = this.levelYposition+ segments[i].ypos - 12F;
-			Transform inst = Transform.Instantiate(cable, new Vector3(xpin, -ypin, 0F), Quaternion.identity) as Transform;
+			Transform inst = Transform.Instantiate(cable, new Vector3(xpin, -ypin, 0F), Quaternion.identity);
 			inst.parent = this.cableHolder.transform;
 			segments[i].piece = inst;
 			this.setSegment(segments[i]);
@@ -899,18 +898,13 @@ public class PathManager {
 		
 		Mesh mesh;
 		
-		MeshFilter meshf = new MeshFilter ();
+		MeshFilter meshf;
 		meshf = segment.GetComponent("MeshFilter")as MeshFilter;
 		mesh = meshf.mesh;
 		
-		Vector2 uvC0 = tmp1;
-		Vector2 uvC1 = tmp2;
-		Vector2 uvC2 = tmp4;
-		Vector2 uvC3 = tmp3;
-		
 		// The UV order is bottom-left, bottom-right, top-left, top-right, so it must match the
 		// vertex order of the quad mesh on the prefab or the tile shows flipped.
-		mesh.uv = new Vector2[]{uvC0, uvC1, uvC2, uvC3};
+		mesh.uv = new Vector2[]{tmp1, tmp2, tmp4, tmp3};
 	}
 	
 }

@@ -60,7 +60,7 @@ public class PinBehavior : MonoBehaviour
 		uvv4.y = (red + visina) * (1.0f / Tiles);
 		
 		Mesh mesh;
-		MeshFilter wall = new MeshFilter ();
+		MeshFilter wall;
 		wall = (MeshFilter)gameObject.GetComponent ("MeshFilter");
 		mesh = wall.mesh;
 		mesh.uv = new Vector2[] {

@@ -205,7 +205,7 @@ public class PrizeScript : MonoBehaviour
 		uvv4.y = (red + visina) * (1.0f / Tiles);
 		
 		Mesh mesh;
-		MeshFilter wall = new MeshFilter ();
+		MeshFilter wall;
 		wall = (MeshFilter)tabla.GetComponent ("MeshFilter");
 		mesh = wall.mesh;
 		mesh.uv = new Vector2[] {

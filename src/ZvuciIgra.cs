@@ -116,9 +116,9 @@ public class ZvuciIgra : MonoBehaviour {
 			string d=string.Empty;
 			// Arabic is not uppercased. It is reshaped by ArabicFixer instead.
 			if(jezik!="local_ar"){
-				d=textAsset.text.ToString().ToUpper();
+				d=textAsset.text.ToUpper();
 			}else{
-				d=textAsset.text.ToString();
+				d=textAsset.text;
 			}
 			
 			
@@ -151,10 +151,7 @@ public class ZvuciIgra : MonoBehaviour {
 	
 	public void SrediArapski(){
 		for(int i=0;i<data.Length;i++){
-			string s=data[i];
-			string s1=string.Empty;
-			s1=ArabicSupport.ArabicFixer.Fix(s,true,true);
-			data[i]=s1;
+			data[i]=ArabicSupport.ArabicFixer.Fix(data[i],true,true);
 			
 		}
 	}

@@ -38,8 +38,6 @@ namespace UnityEngine
 
 		public override int GetHashCode() => base.GetHashCode();
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, position, rotation);
-
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Clone(original, position, rotation);
 
 		/// <summary>Takes effect at the end of the frame.</summary>

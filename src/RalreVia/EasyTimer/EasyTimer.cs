@@ -15,7 +15,7 @@ namespace RalreVia.EasyTimer
             timer.Start();
 
             // Disposing the returned object stops the timer.
-            return timer as IDisposable;
+            return timer;
         }
 
         //Static function to have something similar to javascript setTimeout
@@ -27,7 +27,7 @@ namespace RalreVia.EasyTimer
             timer.AutoReset = false;
             timer.Enabled = true;
             timer.Start();
-            return timer as IDisposable;
+            return timer;
         }
     }
 }
