@@ -30,9 +30,9 @@ public class Atlas : MonoBehaviour {
 		uvv4.y = (red + visina)* (1.0f/Tiles);
 		
 		Mesh mesh;
-		MeshFilter wall;
-		wall = (MeshFilter)gameObject.GetComponent("MeshFilter");
-		mesh = wall.mesh;
+		MeshFilter meshf;
+		meshf = (MeshFilter)gameObject.GetComponent("MeshFilter");
+		mesh = meshf.mesh;
 		// The order is corner 1, 2, 4, 3, which must match the vertex order of the mesh.
 		mesh.uv = new Vector2[] {uvv1,uvv2,uvv4,uvv3};
 		// Only this component is removed once the UVs are set; the object and its mesh stay.

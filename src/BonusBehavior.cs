@@ -101,29 +101,29 @@ public class BonusBehavior : MonoBehaviour
 	{		
 		mainScript.soundScript.playBonusActivated ();
 		
-		Vector3 nostoPoint;
-		Vector3 nownosto;
-		nownosto = this.gameObject.transform.position;
+		Vector3 targetPos;
+		Vector3 currentPos;
+		currentPos = this.gameObject.transform.position;
 		
 		rnd = Random.Range (1, 10);
 		
 		if (rnd > 1) {
-			nostoPoint = pointPos;
+			targetPos = pointPos;
 			emiter = emiter1;
 		} else {
 			emiter = emiter2;
-			nostoPoint = movePos;
+			targetPos = movePos;
 		}
 		
 		// The offset to the target on X and Y, with Z held at 0.
-		newpos2 = new Vector3 (nostoPoint.x-nownosto.x, 0 - nownosto.y+nostoPoint.y, 0);
+		newpos2 = new Vector3 (targetPos.x-currentPos.x, 0 - currentPos.y+targetPos.y, 0);
 		particles.gameObject.SetActive(true);
 		hideMe ();
 		
 		//UI TEXT
-		Transform bonusBLAH = mainScript.bonusText.transform;
-		Vector3 nowbomb = this.gameObject.transform.position;
-		Transform bonusTXT = Instantiate (bonusBLAH, new Vector3 (nowbomb.x, nowbomb.y, -55), Quaternion.identity);
+		Transform bonusTextTemplate = mainScript.bonusText.transform;
+		Vector3 bonusPos = this.gameObject.transform.position;
+		Transform bonusTXT = Instantiate (bonusTextTemplate, new Vector3 (bonusPos.x, bonusPos.y, -55), Quaternion.identity);
 
 		if (PlayerPrefs.GetInt ("Localized") == 1) {
 			if (rnd > 1) {

@@ -13,21 +13,21 @@ public class CampaignManager {
 		string jsonString = textAsset.text;
 		
 		JSONNode jsonNode = JSON.Parse(jsonString);
-		JSONArray peopleArray = jsonNode["levels"].AsArray;
-		levels = new Level[peopleArray.Count];
+		JSONArray levelsArray = jsonNode["levels"].AsArray;
+		levels = new Level[levelsArray.Count];
 		
-		for(int i = 0;i<peopleArray.Count;i++){
+		for(int i = 0;i<levelsArray.Count;i++){
 			Level lev = new Level();
 			// Each entry needs levelID, levelNum, minMoves, maxMoves, obstacles, clawPath and
 			// bombs.
-			lev.levelID		= peopleArray[i]["levelID"];
-			lev.levelNum	= peopleArray[i]["levelNum"].AsInt;
-			lev.minMoves	= peopleArray[i]["minMoves"].AsInt;
-			lev.maxMoves	= peopleArray[i]["maxMoves"].AsInt;
-			lev.time		= peopleArray[i]["time"].AsInt;
+			lev.levelID		= levelsArray[i]["levelID"];
+			lev.levelNum	= levelsArray[i]["levelNum"].AsInt;
+			lev.minMoves	= levelsArray[i]["minMoves"].AsInt;
+			lev.maxMoves	= levelsArray[i]["maxMoves"].AsInt;
+			lev.time		= levelsArray[i]["time"].AsInt;
 			levels[i] = lev;
 
-			JSONArray obs = peopleArray[i]["obstacles"].AsArray;
+			JSONArray obs = levelsArray[i]["obstacles"].AsArray;
 			lev.obstacles = new Obstacle[obs.Count];
 			for(int j = 0;j<obs.Count;j++){
 				Obstacle obb = new Obstacle();
@@ -37,7 +37,7 @@ public class CampaignManager {
 				lev.obstacles[j] = obb;
 			}
 			
-			JSONArray clawP = peopleArray[i]["clawPath"].AsArray;
+			JSONArray clawP = levelsArray[i]["clawPath"].AsArray;
 			lev.clawPath = new int[clawP.Count,2];
 			lev.clawPathCount = clawP.Count;			
 			// The time read from JSON is replaced here: five seconds for each claw point past the
@@ -49,7 +49,7 @@ public class CampaignManager {
 				lev.clawPath[j,1] = clawP[j][1].AsInt;
 			}
 
-			JSONArray bom = peopleArray[i]["bombs"].AsArray;
+			JSONArray bom = levelsArray[i]["bombs"].AsArray;
 			lev.bombs = new Bomb[bom.Count];
 			for(int j = 0;j<bom.Count;j++){
 				Bomb bomb = new Bomb();

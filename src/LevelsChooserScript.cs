@@ -44,38 +44,38 @@ public class LevelsChooserScript : MonoBehaviour {
 		unlockedBtn = -1;
 		// Each button gets a fixed one-tile cell in an 8-tile atlas, picked by red and kolona.
 		for (int i=0; i<8; i++) {
-			Atlas2 ani = gameObject.transform.GetChild(i).GetChild(3).GetComponent<Atlas2>();
+			Atlas2 atlas = gameObject.transform.GetChild(i).GetChild(3).GetComponent<Atlas2>();
 			switch(i) {
-				case 0: ani.red = 3; ani.kolona = 4; break;
-				case 1: ani.red = 3; ani.kolona = 5; break;
-				case 2: ani.red = 3; ani.kolona = 6; break;
-				case 3: ani.red = 3; ani.kolona = 7; break;
-				case 4: ani.red = 2; ani.kolona = 6; break;
-				case 5: ani.red = 2; ani.kolona = 7; break;
-				case 6: ani.red = 1; ani.kolona = 6; break;
-				case 7: ani.red = 1; ani.kolona = 7; break;
+				case 0: atlas.red = 3; atlas.kolona = 4; break;
+				case 1: atlas.red = 3; atlas.kolona = 5; break;
+				case 2: atlas.red = 3; atlas.kolona = 6; break;
+				case 3: atlas.red = 3; atlas.kolona = 7; break;
+				case 4: atlas.red = 2; atlas.kolona = 6; break;
+				case 5: atlas.red = 2; atlas.kolona = 7; break;
+				case 6: atlas.red = 1; atlas.kolona = 6; break;
+				case 7: atlas.red = 1; atlas.kolona = 7; break;
 			}
-			ani.duzina = 1;
-			ani.visina = 1;
-			ani.Tiles = 8.0f;
-			ani.setUp();
+			atlas.duzina = 1;
+			atlas.visina = 1;
+			atlas.Tiles = 8.0f;
+			atlas.setUp();
 			setButtonLocked(i);
 		}
 	}
 
 	void setButtonLocked(int num) {
-		int campigan = PlayerPrefs.GetInt("Campaign");
+		int campaign = PlayerPrefs.GetInt("Campaign");
 		int level = num+1;
 		int difficulty = PlayerPrefs.GetInt("Difficulty");
 		
 		// Key shape, e.g. campaign 1, level 3, difficulty 2 gives "Level-1-3-2stars".
-		int stars = PlayerPrefs.GetInt("Level-"+campigan.ToString()+"-"+level.ToString()+"-"+difficulty.ToString()+"stars");
+		int stars = PlayerPrefs.GetInt("Level-"+campaign.ToString()+"-"+level.ToString()+"-"+difficulty.ToString()+"stars");
 		gameObject.transform.GetChild(num).GetChild(4).gameObject.SetActive(true);
 		gameObject.transform.GetChild(num).GetChild(5).gameObject.SetActive(true);
 		gameObject.transform.GetChild(num).GetChild(6).gameObject.SetActive(true);
 		// Presence of the key, not its value, marks a level as done; a stored 0 still unlocks the
 		// next level.
-		if(PlayerPrefs.HasKey("Level-"+campigan.ToString()+"-"+level.ToString()+"-"+difficulty.ToString()+"stars")) {
+		if(PlayerPrefs.HasKey("Level-"+campaign.ToString()+"-"+level.ToString()+"-"+difficulty.ToString()+"stars")) {
 			unlockedBtn = num;
 			// Three stars start active; 2 hides star 6, 1 hides stars 5 and 6, any other value
 			// keeps all three.

@@ -310,8 +310,8 @@ public class MainGameLogicScript: MonoBehaviour
         {
             return;
         }
-        ArrayList matted = matish.Generate(difficulty, level);
-	    mathPanel.setAndShow (matted);
+        ArrayList equation = matish.Generate(difficulty, level);
+	    mathPanel.setAndShow (equation);
 
     }
 
@@ -354,7 +354,7 @@ public class MainGameLogicScript: MonoBehaviour
         }
         else
         {
-            int dzaka = 1;
+            int moveStars = 1;
             if (!timedGame)
             {
                 // Spare moves are the move limit minus the moves needed; without mistakes a move
@@ -362,7 +362,7 @@ public class MainGameLogicScript: MonoBehaviour
                 int p = maxMoves - minMoves;
                 if (mistakes == 0)
                 {
-                    dzaka = 3;
+                    moveStars = 3;
                 }
                 else
                 {
@@ -371,11 +371,11 @@ public class MainGameLogicScript: MonoBehaviour
                     int mst = Mathf.FloorToInt(p/mistakes);
                     if (mst < 2)
                     {
-                        dzaka = 1;
+                        moveStars = 1;
                     }
                     else if (mst >= 2)
                     {
-                        dzaka = 2;
+                        moveStars = 2;
                     }
                 }
             }
@@ -407,7 +407,7 @@ public class MainGameLogicScript: MonoBehaviour
             }
             else
             {
-                z = dzaka;
+                z = moveStars;
             }
             dialogs.stars = z;
             dialogs.gameObject.SetActive(true);

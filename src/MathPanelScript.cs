@@ -352,15 +352,15 @@ public class MathPanelScript : MonoBehaviour {
 
 
 		
-		Mesh ms;
-		MeshFilter grr;
+		Mesh mesh;
+		MeshFilter meshf;
 		
 		
-		grr = (MeshFilter)tabla.GetComponent("MeshFilter");
-		ms = grr.mesh;
+		meshf = (MeshFilter)tabla.GetComponent("MeshFilter");
+		mesh = meshf.mesh;
 		// The corner order assumes the mesh's own vertex order (bottom-left, bottom-right,
 		// top-left, top-right), as in Unity's built-in quad.
-		ms.uv = new Vector2[] {uvv1, uvv2, uvv4, uvv3};
+		mesh.uv = new Vector2[] {uvv1, uvv2, uvv4, uvv3};
 
 	}
 	

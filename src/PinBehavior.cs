@@ -60,9 +60,9 @@ public class PinBehavior : MonoBehaviour
 		uvv4.y = (red + visina) * (1.0f / Tiles);
 		
 		Mesh mesh;
-		MeshFilter wall;
-		wall = (MeshFilter)gameObject.GetComponent ("MeshFilter");
-		mesh = wall.mesh;
+		MeshFilter meshf;
+		meshf = (MeshFilter)gameObject.GetComponent ("MeshFilter");
+		mesh = meshf.mesh;
 		mesh.uv = new Vector2[] {
 			uvv1,
 			uvv2,

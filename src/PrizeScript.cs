@@ -205,9 +205,9 @@ public class PrizeScript : MonoBehaviour
 		uvv4.y = (red + visina) * (1.0f / Tiles);
 		
 		Mesh mesh;
-		MeshFilter wall;
-		wall = (MeshFilter)tabla.GetComponent ("MeshFilter");
-		mesh = wall.mesh;
+		MeshFilter meshf;
+		meshf = (MeshFilter)tabla.GetComponent ("MeshFilter");
+		mesh = meshf.mesh;
 		mesh.uv = new Vector2[] {
 			uvv1,
 			uvv2,
