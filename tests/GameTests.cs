@@ -1,4 +1,4 @@
-// Jobs 9 to 14 of shared/JOBS.md: the game, its limits, helpers, bonus, pause and dialogs.
+// The game, its limits, helpers, bonus, pause and dialogs.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs 1 to 8 of shared/JOBS.md: loading, sounds, the menus, their panels and the story screen.
+// Loading, sounds, the menus, their panels and the story screen.
 using System.Linq;
 using UnityEngine;
 using Xunit;

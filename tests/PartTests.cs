@@ -1,4 +1,4 @@
-// Jobs 15 to 20 of shared/JOBS.md: the ad bridge, transitions, and the parts that scenes place.
+// The ad bridge, transitions, and the parts that scenes place.
 using System;
 using System.Linq;
 using System.Threading;
