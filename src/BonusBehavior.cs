@@ -122,8 +122,7 @@ public class BonusBehavior : MonoBehaviour
 		
 		//UI TEXT
 		Transform bonusTextTemplate = mainScript.bonusText.transform;
-		Vector3 bonusPos = this.gameObject.transform.position;
-		Transform bonusTXT = Instantiate (bonusTextTemplate, new Vector3 (bonusPos.x, bonusPos.y, -55), Quaternion.identity);
+		Transform bonusTXT = Instantiate (bonusTextTemplate, new Vector3 (currentPos.x, currentPos.y, -55), Quaternion.identity);
 
 		if (PlayerPrefs.GetInt ("Localized") == 1) {
 			if (rnd > 1) {
